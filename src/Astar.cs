@@ -1,0 +1,298 @@
+using UnityEngine;
+using System.Collections;
+using System.Collections.Generic;
+
+public class Astar : MonoBehaviour {
+	public Texture2D someTexture;
+
+	public Texture2D outTexture;
+
+	private SortedList openlist = new SortedList();
+
+	private Coord startKnoten = new Coord();
+	private Coord zielKnoten = new Coord();
+	private Coord finalNode = new Coord();
+	
+	private Coord curNode = new Coord();
+	
+	public Coord[][] pix2d;
+	public int[] pixmap;
+
+		
+	private bool stillSearching;
+	
+	private int curPos;
+	private int i, j;
+	
+	private int curCol;
+	private int nuCol;
+	
+	List<Coord> nuOpen = new List<Coord>();
+
+	/// <summary>
+	/// Static, so it is reset in Awake before each search.
+	/// </summary>
+	private static int rCounter = 0 ; //debug	
+
+	private int colHighest = 0;
+	
+	Color anyCol = new Color();
+	
+	float startTime;
+	float endTime;
+		
+	void Start () {
+		
+	}
+		
+	/// <summary>
+	/// The whole search and the painting run inside Awake.
+	/// </summary>
+	void Awake () {
+		
+		Debug.Log(someTexture.GetPixel(0, 50).r);
+		Debug.Log(Time.realtimeSinceStartup);
+		
+		pix2d = new Coord[260][];
+		
+		for (i = 0; i < pix2d.Length; i++) {
+		    pix2d[i] = new Coord[260];
+		}
+		
+		
+		for (i = 0; i < 256; i++) {
+			for (j = 0; j < 256; j++) {
+				
+				Coord anyCoord = new Coord();
+				
+				anyCoord.x = i;
+				anyCoord.y = j;
+				anyCoord.parent = null;
+				// Both axes are read flipped while the output is written unflipped. Only indices
+				// 0..255 get a Coord; rows and columns 256..259 stay null.
+				anyCoord.cost = (int) (someTexture.GetPixel(255 - i, 255 - j).r * 1000000000); //somehow mirrored
+				
+				pix2d[i][j] = anyCoord;
+			}
+		}
+					
+		
+		//debug counter
+		rCounter = 0;
+		
+		stillSearching = false;
+		
+		
+		
+		startKnoten.x = 254;
+		startKnoten.y = 128;
+		startKnoten.cost = 0;
+	
+		zielKnoten.x = 3;
+		zielKnoten.y = 30;
+		zielKnoten.cost = 1000000000; //need to find shortest curNode.way		
+		
+		openlist.Add(1000000, startKnoten); 
+		
+
+		// A start value of 0 or 1 leaves stillSearching false, so no search runs and no path is
+		// painted.
+		if (pix2d[startKnoten.x][startKnoten.y].cost > 1) {;
+			
+			pix2d[startKnoten.x][startKnoten.y].cost = 1000000;
+
+			stillSearching = true;
+			
+			((Coord) openlist.GetByIndex(0)).cost = 1000000; // setting start cost 
+
+		}
+		
+		startTime = Time.realtimeSinceStartup;
+		// rCounter counts accepted updates, not pops, and the search stops after one million of
+		// them.
+		while(stillSearching && rCounter < 1000000) {
+			
+			if(openlist.Count < 1) { // no path found
+				stillSearching = false;
+			} else { 
+			
+				// SortedList keeps its keys ascending, so index 0 is the lowest key.
+				curNode = (Coord) openlist.GetByIndex(0);
+				
+
+				openlist.RemoveAt(0);
+				
+				
+				if (stillSearching && curNode.x == zielKnoten.x && curNode.y == zielKnoten.y) {
+					stillSearching = false;
+					finalNode = curNode;
+					
+				} else {
+	
+					
+					curCol = curNode.cost;
+					colHighest = Mathf.Max(curCol, colHighest);
+						
+					if(curCol > 255) {
+					
+					
+						// checking neighbours
+						
+						nuCol = curCol + 1000000;
+						
+						// Moves are four-way only, and each step costs 1000000 whatever the
+						// terrain.
+						submitNode(curNode, nuCol, 1, 0);
+						submitNode(curNode, nuCol, -1, 0);
+						
+						submitNode(curNode, nuCol, 0, 1);
+						submitNode(curNode, nuCol, 0, -1);
+						
+						
+					}
+					
+				}
+				
+			}
+			
+		}
+		
+		endTime = Time.realtimeSinceStartup;
+
+		Debug.Log("startZeit " + startTime);
+		Debug.Log("endZeit " + endTime);
+		
+		
+		Debug.Log("Rechenzeit " + (endTime - startTime));
+		
+		
+		Debug.Log(stillSearching.ToString());
+		
+		
+		for (i = 0; i < openlist.Count; i++) {
+		}
+		for (i = 0; i < nuOpen.Count; i++) {
+		}
+		
+		Debug.Log("rCounter " + rCounter);
+		
+		
+		for (i = 0; i < 256; i++) {
+		}
+		
+		//showing it all..
+		
+		for (i = 0; i < 256; i++) {
+			for (j = 0; j < 256; j++) {
+
+				var tmpcolor = pix2d[i][j].cost;
+				
+				if(tmpcolor == 100000) {
+					anyCol = new Color(1, 1, 1, 1);
+				} else if(i == zielKnoten.x && j == zielKnoten.y) { 
+					anyCol = new Color(1, 1, 1, 1);
+				} else if (tmpcolor >= 1000000000) { //opened but not closed
+					var tx = 0.5f;
+					anyCol = new Color(tx, tx, tx, 1);
+				} else if(tmpcolor > 256) { //closed and minimal cost is set
+					// Cost is scaled 0..1 against the highest expanded cost. For example 51000000
+					// against a colHighest of 101000000 gives 0.5.
+					var tx1 = ((float)(pix2d[i][j].cost - 1000000) / (float)(colHighest - 1000000)) ;
+					anyCol = new Color(tx1, 0.3f * (tmpcolor % 500000 == 0 ? 1 : 0), 1 - tx1, 1);
+					
+				} else { // unused areas - reading the file
+					var tx2 = Mathf.Min((float)pix2d[i][j].cost, 256) / 256 ;//limiting brightness because of "small" number
+					
+					anyCol = new Color(tx2, tx2, tx2, 1);
+				}
+				
+				
+				outTexture.SetPixel( i, j, anyCol);
+				
+			}
+		}
+		anyCol = new Color(1,1,1,1);
+		
+		
+		//successing closed nodes to start -- ending
+		float debugCostsWay = 0;
+		// The walk ends at the start entry, whose parent is null, so the start pixel itself is not
+		// painted.
+		while(finalNode.parent != null) {
+			
+
+			outTexture.SetPixel( finalNode.x, finalNode.y, anyCol);
+			
+			if(finalNode.x == finalNode.parent.x || finalNode.y == finalNode.parent.y) {
+				debugCostsWay ++;
+			} else {
+				debugCostsWay += Mathf.Sqrt(2);
+			}
+			finalNode = finalNode.parent;
+			
+		}
+		
+		Debug.Log("WayCosts " + debugCostsWay.ToString());
+		Debug.Log("colHighest" + colHighest.ToString());
+		
+		outTexture.Apply();
+		
+    }
+	
+	void submitNode(Coord curNode, int nuCol, int deltaX, int deltaY) { //lot of shariables just to forward down
+	
+		Coord tmp = pix2d[curNode.x + deltaX][curNode.y + deltaY];
+					
+		// One field holds both the terrain value and the path cost. A cell is entered only while
+		// its stored value exceeds the new cost, and an improved cell keeps its older list entry.
+		if(tmp.cost > nuCol) { // accepting better cost
+			
+			
+			rCounter++;
+			
+			
+			tmp.parent = curNode;
+			tmp.cost = nuCol;
+			
+			
+			var distanceTarget = Mathf.Sqrt(
+				Mathf.Pow((float)(zielKnoten.x - tmp.x), 2) +
+				Mathf.Pow((float)(zielKnoten.y - tmp.y), 2)
+			);
+									
+			
+			// Key is path cost plus rCounter plus straight-line distance weighted 1.1 per pixel
+			// (11 × 100000 against 1000000 per step). For example nuCol 3000000, rCounter 42 and
+			// distance 10 give 3000000 + 42 + 11000000 = 14000042. SortedList.Add throws on a
+			// duplicate key, and the rising rCounter keeps entries with equal cost and distance
+			// apart.
+			openlist.Add(nuCol + rCounter + (int)( distanceTarget*11) * 100000, tmp);
+			
+			
+		}
+	}
+	
+	/// <summary>
+	/// Grid cell whose parent links back toward the start.
+	/// </summary>
+	public class Coord 
+	 {
+         public int x;
+         public int y;
+         
+         public int cost;
+         
+		public Coord parent;
+         
+         public Coord() {
+			x = 0;
+			y = 0;
+			
+			cost = 0;
+			
+			parent = null;
+			
+         }
+      }
+	
+}
