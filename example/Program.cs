@@ -1,6 +1,8 @@
 // The example: dotnet run --project example -- <Script> [inputs]
 using System;
+using System.Globalization;
 using System.IO;
+using System.Linq;
 using StbImageSharp;
 using StbImageWriteSharp;
 using UnityEngine;
@@ -16,6 +18,8 @@ static class Program
 		}
 		if (Array.IndexOf(Host.TextureScripts, args[0]) >= 0)
 			return TextureCase(args);
+		if (Array.IndexOf(Host.CrashScripts, args[0]) >= 0)
+			return CrashCase(args);
 		Console.WriteLine("unknown script: " + args[0]);
 		return 2;
 	}
@@ -55,6 +59,17 @@ static class Program
 		using (FileStream stream = File.Create(args[2]))
 			new ImageWriter().WritePng(data, 256, 256, StbImageWriteSharp.ColorComponents.RedGreenBlueAlpha, stream);
 		Console.WriteLine("wrote " + args[2]);
+		return 0;
+	}
+
+	static int CrashCase(string[] args)
+	{
+		GameObject body = Host.BuildCrash(args[0]);
+		foreach (string speed in args.Skip(1))
+		{
+			Console.WriteLine("hit at " + speed);
+			Host.Hit(body, float.Parse(speed, CultureInfo.InvariantCulture));
+		}
 		return 0;
 	}
 
