@@ -20,8 +20,87 @@ static class Program
 			return TextureCase(args);
 		if (Array.IndexOf(Host.CrashScripts, args[0]) >= 0)
 			return CrashCase(args);
+		string[] inputs = args.Skip(1).ToArray();
+		switch (args[0])
+		{
+			case "ForkBothControllerCS":
+				ForkCase(inputs);
+				return 0;
+			case "ResetCS":
+				ResetCS reset = Host.BuildReset(new Vector3(0, 1, 0));
+				Console.WriteLine("start " + reset.rigidbody.position);
+				foreach (string message in new[] { "EnterArea", "LeaveArea" })
+				{
+					reset.rigidbody.position = Vector(inputs, 0);
+					reset.gameObject.SendMessage("Update");
+					Console.WriteLine("moved " + reset.curPos);
+					reset.gameObject.SendMessage(message);
+					reset.gameObject.SendMessage("Update");
+					Console.WriteLine("after " + message + " " + reset.curPos);
+				}
+				return 0;
+			case "LogPlateResetCS":
+				LogPlateResetCS plate = Host.BuildLogPlate(inputs.Length < 3 ? new Vector3(2, 0.5f, 4) : Vector(inputs, 0));
+				Console.WriteLine("prefab " + plate.GetPrefab().name + " position " + plate.GetStartPos() + " rotation " + plate.GetStartRot());
+				return 0;
+			case "BridgeSkriptCS":
+				foreach (Transform part in Host.RunBridge(inputs.Select(Number).ToArray()).allTrans)
+					Console.WriteLine("part at y " + Number(part.position.y) + ": drag " + Number(part.rigidbody.drag) + ", angular drag " + Number(part.rigidbody.angularDrag));
+				return 0;
+			case "BreakForceDecreaseCS":
+				BreakForceDecreaseCS breaking = Host.BuildBreakForce(true);
+				Joint joint = breaking.GetComponent<Joint>();
+				foreach (string speed in inputs)
+				{
+					Host.Hit(breaking.gameObject, Number(speed), "Untagged", "OnCollisionStay");
+					Console.WriteLine("pressed at " + speed + ": breakForce " + Number(joint.breakForce) + ", breakTorque " + Number(joint.breakTorque));
+				}
+				return 0;
+			case "GetInertiaTensor":
+				Console.WriteLine("myInertiaTensor " + Host.RunInertia(Vector(inputs, 0)).myInertiaTensor);
+				return 0;
+			case "DisableOnStartCS":
+				DisableOnStartCS disable = Host.Build<DisableOnStartCS>();
+				Console.WriteLine("activeSelf before the first frame " + disable.gameObject.activeSelf);
+				disable.gameObject.SendMessage("Update");
+				Console.WriteLine("activeSelf after it " + disable.gameObject.activeSelf);
+				return 0;
+		}
 		Console.WriteLine("unknown script: " + args[0]);
 		return 2;
+	}
+
+	static float Number(string text)
+	{
+		return float.Parse(text, CultureInfo.InvariantCulture);
+	}
+
+	static string Number(float value)
+	{
+		return value.ToString("0.#####", CultureInfo.InvariantCulture);
+	}
+
+	static Vector3 Vector(string[] inputs, int at)
+	{
+		return new Vector3(Number(inputs[at]), Number(inputs[at + 1]), Number(inputs[at + 2]));
+	}
+
+	/// <summary>A number is the ForkWidth axis for one physics step; T0 to T3 send a trigger entry to that ForkLockCS.</summary>
+	static void ForkCase(string[] inputs)
+	{
+		ForkLockCS[] triggers = Host.BuildFork();
+		ForkBothControllerCS fork = triggers[0].forkController;
+		foreach (string input in inputs)
+		{
+			if (input.StartsWith("T"))
+			{
+				triggers[int.Parse(input.Substring(1))].gameObject.SendMessage("OnTriggerEnter");
+				Console.WriteLine("trigger " + input.Substring(1) + " entered at " + Number(Time.time));
+				continue;
+			}
+			Host.ForkStep(fork, Number(input));
+			Console.WriteLine("axis " + input + ": forkDist " + Number(fork.forkDist) + ", colliders x " + Number(fork.leftCollider.transform.localPosition.x) + " " + Number(fork.rightCollider.transform.localPosition.x) + ", walls x " + Number(fork.leftWallCollider.transform.localPosition.x) + " " + Number(fork.rightWallCollider.transform.localPosition.x));
+		}
 	}
 
 	static int TextureCase(string[] args)
@@ -68,7 +147,7 @@ static class Program
 		foreach (string speed in args.Skip(1))
 		{
 			Console.WriteLine("hit at " + speed);
-			Host.Hit(body, float.Parse(speed, CultureInfo.InvariantCulture));
+			Host.Hit(body, Number(speed));
 		}
 		return 0;
 	}
