@@ -131,4 +131,119 @@ public static class Host
 		inertia.gameObject.SendMessage("Update");
 		return inertia;
 	}
+
+	/// <summary>One frame of that length: Update, then LateUpdate.</summary>
+	public static void Frame(GameObject obj, float deltaTime)
+	{
+		Time.deltaTime = deltaTime;
+		Time.time += deltaTime;
+		obj.SendMessage("Update");
+		obj.SendMessage("LateUpdate");
+	}
+
+	public static HUDFPS BuildHud(bool withGuiText)
+	{
+		return Build<HUDFPS>(h =>
+		{
+			if (withGuiText)
+				h.gameObject.AddComponent<GUIText>();
+		});
+	}
+
+	/// <summary>A display with its label, three medals and a progress bar.</summary>
+	public static DisplayHandler BuildDisplay()
+	{
+		return Build<DisplayHandler>(d =>
+		{
+			d.textLabel = new GameObject("label").AddComponent<UILabel>();
+			d.mELabel = Enumerable.Range(1, 3).Select(n => new GameObject("medal" + n).AddComponent<UITexture>()).ToArray();
+			d.progressBar = new GameObject("progressBar").transform;
+		});
+	}
+
+	/// <summary>The read-out with the OVR manager, two eye cameras with SSAO, bloom and tone mapping (HDR on), one display and a sky material.</summary>
+	public static PerformanceDisplayHandlers BuildPerformance()
+	{
+		DisplayHandler display = BuildDisplay();
+		return Build<PerformanceDisplayHandlers>(p =>
+		{
+			p.handler = new[] { display };
+			p.myManager = new GameObject("OVRManager").AddComponent<OVRManager>();
+			p.oCamCon = new GameObject("OVRCameraRig").AddComponent<OVRCameraRig>();
+			p.skyMat = new Material { name = "Sky" };
+			p.myCam = new[] { "LeftEyeAnchor", "RightEyeAnchor" }.Select(eye =>
+			{
+				Camera cam = new GameObject(eye).AddComponent<Camera>();
+				cam.gameObject.AddComponent<SSAOEffect>();
+				cam.gameObject.AddComponent<FastBloom>();
+				cam.gameObject.AddComponent<Tonemapping>();
+				cam.hdr = true;
+				return cam;
+			}).ToArray();
+		});
+	}
+
+	/// <summary>One frame in which the key, if any, is pressed and released.</summary>
+	public static void KeyFrame(GameObject obj, float deltaTime, KeyCode? key)
+	{
+		if (key.HasValue)
+		{
+			Input.keysDown.Add(key.Value);
+			Input.keysUp.Add(key.Value);
+		}
+		Frame(obj, deltaTime);
+		Input.keysDown.Clear();
+		Input.keysUp.Clear();
+	}
+
+	public static ParkourScript1CS BuildParkour()
+	{
+		Screen.width = 1280;
+		Screen.height = 800;
+		return Build<ParkourScript1CS>(p => p.mySkin = new GUISkin());
+	}
+
+	/// <summary>An AudioSource and three clips.</summary>
+	public static PlayAudio BuildPlayAudio()
+	{
+		return Build<PlayAudio>(p =>
+		{
+			p.gameObject.AddComponent<AudioSource>();
+			p.myClip = new[] { new AudioClip { name = "song1" }, new AudioClip { name = "song2" }, new AudioClip { name = "song3" } };
+		});
+	}
+
+	/// <summary>A particle system named Fire with an AudioSource holding the clip fire.</summary>
+	public static FireParticleCS BuildFireParticle()
+	{
+		ParticleSystem particle = new GameObject("Fire").AddComponent<ParticleSystem>();
+		particle.gameObject.AddComponent<AudioSource>().clip = new AudioClip { name = "fire" };
+		return Build<FireParticleCS>(f => f.myParticle = particle);
+	}
+
+	/// <summary>A renderer with the materials Arrow and Shaft; myMat ArrowOn, offMat ArrowOff.</summary>
+	public static ArrowMatActivateCS BuildArrowMat()
+	{
+		return Build<ArrowMatActivateCS>(a =>
+		{
+			a.gameObject.AddComponent<Renderer>().materials = new[] { new Material { name = "Arrow" }, new Material { name = "Shaft" } };
+			a.myMat = new Material { name = "ArrowOn" };
+			a.offMat = new Material { name = "ArrowOff" };
+		});
+	}
+
+	public static ArrowMatrixAnimateCS BuildArrowMatrix()
+	{
+		return Build<ArrowMatrixAnimateCS>(a => a.myMat = new Material { name = "ArrowMatrix" });
+	}
+
+	public static CharacterAnimatorCS BuildCharacterAnimatorCS()
+	{
+		return Build<CharacterAnimatorCS>(c => c.myAnim = c.gameObject.AddComponent<Animator>());
+	}
+
+	public static CharacterAnimato BuildCharacterAnimato()
+	{
+		return Build<CharacterAnimato>(c => c.gameObject.AddComponent<Animator>());
+	}
 }

@@ -65,6 +65,90 @@ static class Program
 				disable.gameObject.SendMessage("Update");
 				Console.WriteLine("activeSelf after it " + disable.gameObject.activeSelf);
 				return 0;
+			case "HUDFPS":
+				HudCase(inputs);
+				return 0;
+			case "PerformanceDisplayHandlers":
+				PerformanceCase(inputs.Where(input => !input.StartsWith("+Mult")).ToArray());
+				return 0;
+			case "DisplayHandler":
+				DisplayHandler display = Host.BuildDisplay();
+				display.SetText(inputs[0]);
+				display.SetLimits(Number(inputs[1]), Number(inputs[2]), Number(inputs[3]));
+				display.SetMedal(int.Parse(inputs[4]));
+				display.SetProgress(Number(inputs[5]));
+				Console.WriteLine("label \"" + display.textLabel.text + "\"");
+				foreach (UITexture medal in display.mELabel)
+					Console.WriteLine(medal.name + " x " + Number(medal.transform.localPosition.x) + ", uvRect " + medal.uvRect);
+				Console.WriteLine("progress bar x " + Number(display.progressBar.localPosition.x) + ", width " + Number(display.progressBar.localScale.x));
+				return 0;
+			case "ParkourScript1CS":
+				ParkourScript1CS parkour = Host.BuildParkour();
+				foreach (string ring in inputs)
+					parkour.RingActive(int.Parse(ring));
+				foreach (string message in new[] { "Update", "EnterArea", "LeaveArea" })
+				{
+					parkour.gameObject.SendMessage(message);
+					Console.WriteLine("after " + message + ", OnGUI draws:");
+					parkour.gameObject.SendMessage("OnGUI");
+				}
+				return 0;
+			case "CaptureScreensCS":
+				Application.loadedLevelName = inputs[0];
+				CaptureScreensCS capture = Host.Build<CaptureScreensCS>();
+				for (int frame = 0; frame < int.Parse(inputs[1]); frame++)
+					Host.Frame(capture.gameObject, 0.02f);
+				return 0;
+			case "PlayAudio":
+				PlayAudio player = Host.BuildPlayAudio();
+				foreach (string input in inputs)
+				{
+					Console.WriteLine("> " + input);
+					switch (input)
+					{
+						case "Play": player.Play(); break;
+						case "Next": player.Next(); break;
+						case "Stop": player.Stop(); break;
+						case "end": player.mySource.isPlaying = false; break;
+						default: Host.Frame(player.gameObject, 0.02f); break;
+					}
+				}
+				return 0;
+			case "FireParticleCS":
+				Host.BuildFireParticle().Fire();
+				return 0;
+			case "ArrowMatActivateCS":
+				ArrowMatActivateCS arrow = Host.BuildArrowMat();
+				foreach (string call in inputs.Length > 0 ? inputs : new[] { "Activate", "Deactivate" })
+				{
+					if (call == "Activate")
+						arrow.Activate();
+					else
+						arrow.Deactivate();
+					Console.WriteLine("after " + call + ": materials " + string.Join(", ", arrow.renderer.materials.Select(m => m.name)));
+				}
+				return 0;
+			case "ArrowMatrixAnimateCS":
+				ArrowMatrixAnimateCS matrix = Host.BuildArrowMatrix();
+				for (int step = 1; step <= int.Parse(inputs[0]); step++)
+				{
+					matrix.gameObject.SendMessage("FixedUpdate");
+					Console.WriteLine("step " + step + ": offset " + matrix.myMat.mainTextureOffset);
+				}
+				return 0;
+			case "CharacterAnimatorCS":
+				CharacterAnimatorCS character = Host.BuildCharacterAnimatorCS();
+				HeadGrabAndLean(character.myAnim, character.DoHeadGrab, character.SetLean, character.GetLean, inputs);
+				float blend = Number(inputs[0]);
+				character.SetBlend(ref blend);
+				Console.WriteLine("blend " + Number(character.myAnim.GetFloat("blend")));
+				character.myAnim.currentState.nameHash = Animator.StringToHash(inputs[1]);
+				Console.WriteLine("in \"" + inputs[1] + "\": ControllerDown " + character.ControllerDown() + ", LeanState " + character.LeanState());
+				return 0;
+			case "CharacterAnimato":
+				CharacterAnimato animato = Host.BuildCharacterAnimato();
+				HeadGrabAndLean(animato.GetComponent<Animator>(), animato.DoHeadGrab, animato.SetLean, animato.GetLean, inputs);
+				return 0;
 		}
 		Console.WriteLine("unknown script: " + args[0]);
 		return 2;
@@ -139,6 +223,61 @@ static class Program
 			new ImageWriter().WritePng(data, 256, 256, StbImageWriteSharp.ColorComponents.RedGreenBlueAlpha, stream);
 		Console.WriteLine("wrote " + args[2]);
 		return 0;
+	}
+
+	/// <summary>A number is one frame of that length; noGUIText leaves the GUIText out.</summary>
+	static void HudCase(string[] inputs)
+	{
+		HUDFPS hud = Host.BuildHud(!inputs.Contains("noGUIText"));
+		if (!hud.enabled)
+		{
+			Console.WriteLine("HUDFPS enabled: False");
+			return;
+		}
+		GUIText shown = hud.GetComponent<GUIText>();
+		string last = "text \"\", colour " + shown.material.color;
+		foreach (string frameTime in inputs)
+		{
+			Host.Frame(hud.gameObject, Number(frameTime));
+			string now = "text \"" + shown.text + "\", colour " + shown.material.color;
+			if (now != last)
+				Console.WriteLine("after a frame of " + frameTime + " s: " + now);
+			last = now;
+		}
+	}
+
+	/// <summary>A key name is one frame with that key pressed; a frame time, or COUNTxTIME, is that many frames of it.</summary>
+	static void PerformanceCase(string[] inputs)
+	{
+		PerformanceDisplayHandlers performance = Host.BuildPerformance();
+		float frameTime = 0.02f;
+		KeyCode key;
+		foreach (string input in inputs)
+		{
+			if (!char.IsDigit(input[0]) && Enum.TryParse(input, out key))
+			{
+				Host.KeyFrame(performance.gameObject, frameTime, key);
+				continue;
+			}
+			string[] parts = input.Split('x');
+			frameTime = Number(parts[parts.Length - 1]);
+			for (int frame = 0; frame < (parts.Length > 1 ? int.Parse(parts[0]) : 1); frame++)
+				Host.KeyFrame(performance.gameObject, frameTime, null);
+		}
+		Console.WriteLine("label \"" + performance.handler[0].textLabel.text + "\"");
+		foreach (Camera cam in performance.myCam)
+			Console.WriteLine(cam.name + ": SSAOEffect " + cam.GetComponent<SSAOEffect>().enabled + ", FastBloom " + cam.GetComponent<FastBloom>().enabled + ", Tonemapping " + cam.GetComponent<Tonemapping>().enabled + ", hdr " + cam.hdr);
+		Console.WriteLine("HMD caps " + OVRManager.capiHmd.GetEnabledCaps() + ", sky _Emission " + Number(performance.skyMat.GetFloat("_Emission")));
+	}
+
+	static void HeadGrabAndLean(Animator anim, Action doHeadGrab, Action<float> setLean, Func<float> getLean, string[] inputs)
+	{
+		doHeadGrab();
+		Console.WriteLine("HeadGrab right after DoHeadGrab " + anim.GetBool("HeadGrab"));
+		Host.Frame(anim.gameObject, 0.1f);
+		Console.WriteLine("HeadGrab 0.1 s later " + anim.GetBool("HeadGrab"));
+		setLean(Number(inputs[0]));
+		Console.WriteLine("lean " + Number(getLean()));
 	}
 
 	static int CrashCase(string[] args)
