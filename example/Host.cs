@@ -42,7 +42,7 @@ public static class Host
 	{
 		Time.time += 0.02f;
 		Collider touched = new GameObject("chassis").AddComponent<Collider>();
-		touched.tag = colliderTag;
+		touched.gameObject.tag = colliderTag;
 		Collision hit = new Collision();
 		hit.relativeVelocity = new Vector3(0, 0, speed);
 		hit.contacts = new[] { new ContactPoint { thisCollider = touched } };

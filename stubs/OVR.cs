@@ -1,7 +1,7 @@
 // Stand-in for the Oculus VR SDK, a device stand-in: no headset is here. Each eye has a fixed render resolution of 960 x 1080 pixels, and the HMD caps are a plain number.
 using UnityEngine;
 
-public enum OVREye { Left, Right }
+public enum OVREye { Left }
 
 public class OVRCameraRig : MonoBehaviour { }
 
