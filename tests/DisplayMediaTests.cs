@@ -205,15 +205,20 @@ public class DisplayMediaTests
 		Assert.Equal(-0.03f, matrix.myMat.mainTextureOffset.x, 4);
 	}
 
+	static void AssertHeadGrabHoldsForATenth(Animator anim, System.Action doHeadGrab)
+	{
+		doHeadGrab();
+		Host.Frame(anim.gameObject, 0.06f);
+		Assert.True(anim.GetBool("HeadGrab"));
+		Host.Frame(anim.gameObject, 0.06f);
+		Assert.False(anim.GetBool("HeadGrab"));
+	}
+
 	[Fact]
 	public void CharacterAnimatorCSGrabsLeansBlendsAndReadsStates()
 	{
 		CharacterAnimatorCS character = Host.BuildCharacterAnimatorCS();
-		character.DoHeadGrab();
-		Host.Frame(character.gameObject, 0.06f);
-		Assert.True(character.myAnim.GetBool("HeadGrab"));
-		Host.Frame(character.gameObject, 0.06f);
-		Assert.False(character.myAnim.GetBool("HeadGrab"));
+		AssertHeadGrabHoldsForATenth(character.myAnim, character.DoHeadGrab);
 		character.SetLean(0.4f);
 		Assert.Equal(0.4f, character.GetLean());
 		float blend = 0.7f;
@@ -229,12 +234,7 @@ public class DisplayMediaTests
 	public void CharacterAnimatoGrabsAndLeans()
 	{
 		CharacterAnimato character = Host.BuildCharacterAnimato();
-		Animator anim = character.GetComponent<Animator>();
-		character.DoHeadGrab();
-		Host.Frame(character.gameObject, 0.06f);
-		Assert.True(anim.GetBool("HeadGrab"));
-		Host.Frame(character.gameObject, 0.06f);
-		Assert.False(anim.GetBool("HeadGrab"));
+		AssertHeadGrabHoldsForATenth(character.GetComponent<Animator>(), character.DoHeadGrab);
 		character.SetLean(-0.3f);
 		Assert.Equal(-0.3f, character.GetLean());
 	}
