@@ -37,11 +37,11 @@ public static class Host
 		return body;
 	}
 
-	/// <summary>One physics step (0.02 s) later, a hit (or with OnCollisionStay, a press) at that relative speed, touching one collider with that tag.</summary>
-	public static void Hit(GameObject body, float speed, string colliderTag = "Untagged", string message = "OnCollisionEnter")
+	/// <summary>One physics step (0.02 s, or that step) later, a hit (or with OnCollisionStay, a press) at that relative speed, touching one collider with that tag and name.</summary>
+	public static void Hit(GameObject body, float speed, string colliderTag = "Untagged", string message = "OnCollisionEnter", string colliderName = "chassis", float step = 0.02f)
 	{
-		Time.time += 0.02f;
-		Collider touched = new GameObject("chassis").AddComponent<Collider>();
+		Time.time += step;
+		Collider touched = new GameObject(colliderName).AddComponent<Collider>();
 		touched.gameObject.tag = colliderTag;
 		Collision hit = new Collision();
 		hit.relativeVelocity = new Vector3(0, 0, speed);

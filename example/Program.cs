@@ -169,7 +169,7 @@ static class Program
 		return new Vector3(Number(inputs[at]), Number(inputs[at + 1]), Number(inputs[at + 2]));
 	}
 
-	/// <summary>A number is the ForkWidth axis for one physics step; T0 to T3 send a trigger entry to that ForkLockCS.</summary>
+	/// <summary>A number is the ForkWidth axis for one physics step; T0 to T3 send a trigger entry to that ForkLockCS; C and a name send a contact on a Fork collider of that name.</summary>
 	static void ForkCase(string[] inputs)
 	{
 		ForkLockCS[] triggers = Host.BuildFork();
@@ -180,6 +180,12 @@ static class Program
 			{
 				triggers[int.Parse(input.Substring(1))].gameObject.SendMessage("OnTriggerEnter");
 				Console.WriteLine("trigger " + input.Substring(1) + " entered at " + Number(Time.time));
+				continue;
+			}
+			if (input.StartsWith("C"))
+			{
+				Host.Hit(fork.gameObject, 0, "Fork", "OnCollisionStay", input.Substring(1), 0);
+				Console.WriteLine("contact on Fork collider " + input.Substring(1) + " at " + Number(Time.time));
 				continue;
 			}
 			Host.ForkStep(fork, Number(input));

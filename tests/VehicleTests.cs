@@ -44,6 +44,19 @@ public class VehicleTests
 		Assert.Equal(0.3f, fork.forkDist, 4);
 	}
 
+	[Theory]
+	[InlineData("lo", 0.3f)]
+	[InlineData("xx", 0.302f)]
+	public void OuterTriggerAndItsSlotsContactHoldWithdrawing(string colliderName, float forkDist)
+	{
+		ForkLockCS[] triggers = Host.BuildFork();
+		ForkBothControllerCS fork = triggers[0].forkController;
+		triggers[2].gameObject.SendMessage("OnTriggerEnter");
+		Host.Hit(fork.gameObject, 0, "Fork", "OnCollisionStay", colliderName, 0);
+		Host.ForkStep(fork, 1);
+		Assert.Equal(forkDist, fork.forkDist, 4);
+	}
+
 	[Fact]
 	public void ResetPutsTheMovedBodyBack()
 	{
