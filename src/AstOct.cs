@@ -208,6 +208,10 @@ public class AstOct : MonoBehaviour {
 	}
 		
 	private void submitNode(Coord curNode, int nuCol, int deltaX, int deltaY) {
+		// Neighbours outside the 256x256 map are skipped.
+		if (curNode.x+deltaX<0 || curNode.x+deltaX>255 || curNode.y+deltaY<0 || curNode.y+deltaY>255) {
+			return;
+		}
 		Coord nuNode = pix2d[curNode.x+deltaX][curNode.y+deltaY];
 		
 		// A neighbour is taken only if its cost is more than twice the new cost. Because nuCol is

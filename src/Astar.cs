@@ -187,7 +187,7 @@ public class Astar : MonoBehaviour {
 
 				var tmpcolor = pix2d[i][j].cost;
 				
-				if(tmpcolor == 100000) {
+				if(tmpcolor == 1000000) {
 					anyCol = new Color(1, 1, 1, 1);
 				} else if(i == zielKnoten.x && j == zielKnoten.y) { 
 					anyCol = new Color(1, 1, 1, 1);
@@ -216,8 +216,8 @@ public class Astar : MonoBehaviour {
 		
 		//successing closed nodes to start -- ending
 		float debugCostsWay = 0;
-		// The walk ends at the start entry, whose parent is null, so the start pixel itself is not
-		// painted.
+		// The walk ends at the start entry, whose parent is null, so it leaves the start pixel as
+		// painted above.
 		while(finalNode.parent != null) {
 			
 
@@ -241,6 +241,10 @@ public class Astar : MonoBehaviour {
 	
 	void submitNode(Coord curNode, int nuCol, int deltaX, int deltaY) { //lot of shariables just to forward down
 	
+		// Neighbours outside the 256x256 map are skipped.
+		if(curNode.x + deltaX < 0 || curNode.x + deltaX > 255 || curNode.y + deltaY < 0 || curNode.y + deltaY > 255) {
+			return;
+		}
 		Coord tmp = pix2d[curNode.x + deltaX][curNode.y + deltaY];
 					
 		// One field holds both the terrain value and the path cost. A cell is entered only while

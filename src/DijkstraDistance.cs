@@ -136,8 +136,7 @@ public class DijkstraDistance : MonoBehaviour
             for (j = 0; j < 256; j++)
             {
                 Int32 ttt = pix2d[i][j].cost;
-                // The start cell holds 1e6 in this file, so it is coloured by the branch below.
-                if (ttt == 100000)
+                if (ttt == 1000000)
                 {
                     anyCol = new Color(1, 1, 1, 1f);
                 }
@@ -202,13 +201,17 @@ public class DijkstraDistance : MonoBehaviour
 
     void submitNode(Coord curNode, Int32 nuCol, Int32 deltaX, Int32 deltaY)
     {
+        // Neighbours outside the 256x256 map are skipped.
+        if (curNode.x + deltaX < 0 || curNode.x + deltaX > 255 || curNode.y + deltaY < 0 || curNode.y + deltaY > 255)
+        {
+            return;
+        }
         Coord newNode = pix2d[curNode.x + deltaX][curNode.y + deltaY];
         // Brightness is a ceiling: a cell is entered only while its cost exceeds the new cost, so
         // red 0.5 (5e8) refuses any nuCol of 5e8 or more.
         if (newNode.cost > nuCol)
         {
             rCounter++;
-            curNode.cost = nuCol;
             newNode.parent = curNode;
             newNode.cost = nuCol;
 

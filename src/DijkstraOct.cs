@@ -214,13 +214,17 @@ public class DijkstraOct : MonoBehaviour
 
     void submitNode(Coord curNode, Int32 nuCol, Int32 deltaX, Int32 deltaY)
     {
+        // Neighbours outside the 256x256 map are skipped.
+        if (curNode.x + deltaX < 0 || curNode.x + deltaX > 255 || curNode.y + deltaY < 0 || curNode.y + deltaY > 255)
+        {
+            return;
+        }
         Coord newNode = pix2d[curNode.x + deltaX][curNode.y + deltaY];
         // Red 0.5 (5e8) refuses any new cost of 5e8 or more, so brightness caps the reachable
         // cost.
         if (newNode.cost > nuCol)
         {
             rCounter++;
-            curNode.cost = nuCol;
             newNode.parent = curNode;
             newNode.cost = nuCol;
 

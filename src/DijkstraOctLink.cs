@@ -91,6 +91,7 @@ public class DijkstraOctLink : MonoBehaviour
                         coord.nCount++;
                     }
                 }
+                coord.dCount = coord.nCount;
                 if (j > 0)
                 {
                     coord.neighbor[coord.nCount] = pix2d[i][j - 1];
@@ -172,15 +173,15 @@ public class DijkstraOctLink : MonoBehaviour
                     {
                         nuCol = (Int32)(curCol + 1400000); // nuCol ist die Farbzahl des nachfolgenden Knoten
 
-                        // Slots below 4 get the diagonal cost, and the loop below gives slots from
-                        // 4 the straight cost.
-                        for (i=0; i<Mathf.Min(4, curNode.nCount) ;i++)
+                        // The first dCount slots, the diagonals, get the diagonal cost, and the loop
+                        // below gives the straight slots after them the straight cost.
+                        for (i=0; i<curNode.dCount ;i++)
                         {
                             processNode(curNode, i, nuCol);
                         }
 
                         nuCol = (Int32)(curCol +1000000);
-                        for (i = 4; i < curNode.nCount; i++)
+                        for (i = curNode.dCount; i < curNode.nCount; i++)
                         {
                             processNode(curNode, i, nuCol);
                         }
@@ -200,8 +201,7 @@ public class DijkstraOctLink : MonoBehaviour
             for (j = 0; j < 256; j++)
             {
                 Int32 ttt = pix2d[i][j].cost;
-                // The start cell holds 1e6 here, so it falls to the colour branch.
-                if (ttt == 100000)
+                if (ttt == 1000000)
                 {
                     anyCol = new Color(1, 1, 1, 1f);
                 }
@@ -280,7 +280,6 @@ public class DijkstraOctLink : MonoBehaviour
         if (newNode.cost > nuCol)
         {
             rCounter++;
-            curNode.cost = nuCol;
             newNode.parent = curNode;
             newNode.cost = nuCol;
 
@@ -307,7 +306,8 @@ public class DijkstraOctLink : MonoBehaviour
     }
 
     /// <summary>
-    /// Cell with up to eight links; only the first nCount slots of neighbor are filled.
+    /// Cell with up to eight links; only the first nCount slots of neighbor are filled, the first
+    /// dCount of them with diagonals.
     /// </summary>
     public class Coord
     {
@@ -315,6 +315,7 @@ public class DijkstraOctLink : MonoBehaviour
         public Coord parent;
         public Coord[] neighbor;
         public Int32 nCount;
+        public Int32 dCount;
         public Coord() { x = 0; y = 0; cost = 0; parent = null; neighbor = new Coord[8]; nCount = 0; }
         public Coord(Int32 x, Int32 y, Int32 cost) { this.x = x; this.y = y; this.cost = cost; parent = null; neighbor = new Coord[8]; nCount = 0; }
     }

@@ -165,8 +165,7 @@ public class DijkstraQuadLink : MonoBehaviour
             for (j = 0; j < 256; j++)
             {
                 Int32 ttt = pix2d[i][j].cost;
-                // The start cell holds 1e6, not 100000, so it is coloured below.
-                if (ttt == 100000)
+                if (ttt == 1000000)
                 {
                     anyCol = new Color(1, 1, 1, 1f);
                 }
@@ -235,7 +234,6 @@ public class DijkstraQuadLink : MonoBehaviour
         if (newNode.cost > nuCol)
         {
             rCounter++;
-            curNode.cost = nuCol;
             newNode.parent = curNode;
             newNode.cost = nuCol;
 

@@ -188,7 +188,11 @@ public class dijkstra : MonoBehaviour {
   void submitNode(int i, int nuCol, int deltaX, int deltaY)
   {
     // A neighbour is taken only if its stored value exceeds the new step value, so each cell joins
-    // the open list once per lower value.
+    // the open list once per lower value. Neighbours below row or column 0 are skipped.
+    if (openlist[i].x + deltaX < 0 || openlist[i].y + deltaY < 0)
+    {
+      return;
+    }
     if (pix2d[openlist[i].x + deltaX][openlist[i].y + deltaY] > nuCol)
     {
       pix2d[openlist[i].x + deltaX][openlist[i].y + deltaY] = nuCol;

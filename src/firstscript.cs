@@ -46,8 +46,7 @@ public class firstscript : MonoBehaviour {
     coord zielKnoten = new coord();
     List<coord> nuOpen = new List<coord>();
 
-     // Flat index is x + y*256; 65546 entries leave ten spare cells past the last pixel, so a
-     // neighbour read at x+1 there stays in range.
+     // Flat index is x + y*256; 65546 entries leave ten spare cells past the last pixel.
      pixmap = new int[65546];
 
     for(i = 0; i < 256; i+=1)
@@ -111,9 +110,9 @@ public class firstscript : MonoBehaviour {
 
           nuCol = curCol+1;
           
-          // Neighbour offsets move ±1 in x and ±256 in y; x-1 at column 0 wraps to the end of the
-          // previous row.
-          if (pixmap[openlist[i].x + 1 + openlist[i].y * 256] > nuCol)
+          // Neighbour offsets move ±1 in x and ±256 in y; neighbours off the 256x256 map are
+          // skipped, so no row wraps into the next.
+          if (openlist[i].x < 255 && pixmap[openlist[i].x + 1 + openlist[i].y * 256] > nuCol)
           {
             pixmap[openlist[i].x + 1 + openlist[i].y * 256] = nuCol;
             coord nuKnoten = new coord();
@@ -122,7 +121,7 @@ public class firstscript : MonoBehaviour {
             nuOpen.Add(nuKnoten);
           }
           
-          if (pixmap[openlist[i].x - 1 + openlist[i].y * 256] > nuCol)
+          if (openlist[i].x > 0 && pixmap[openlist[i].x - 1 + openlist[i].y * 256] > nuCol)
           {
             pixmap[openlist[i].x - 1 + openlist[i].y * 256] = nuCol;
             coord nuKnoten = new coord();
@@ -131,7 +130,7 @@ public class firstscript : MonoBehaviour {
             nuOpen.Add(nuKnoten);
           }
           
-          if (pixmap[openlist[i].x + (openlist[i].y + 1) * 256] > nuCol)
+          if (openlist[i].y < 255 && pixmap[openlist[i].x + (openlist[i].y + 1) * 256] > nuCol)
           {
             pixmap[openlist[i].x + (openlist[i].y + 1) * 256] = nuCol;
             coord nuKnoten = new coord();
@@ -140,9 +139,7 @@ public class firstscript : MonoBehaviour {
             nuOpen.Add(nuKnoten);
           }
           
-          // At y = 0 this index goes negative and throws, so the flood must not reach the bottom
-          // row.
-          if (pixmap[openlist[i].x + (openlist[i].y - 1) * 256] > nuCol)
+          if (openlist[i].y > 0 && pixmap[openlist[i].x + (openlist[i].y - 1) * 256] > nuCol)
           {
             pixmap[openlist[i].x + (openlist[i].y - 1) * 256] = nuCol;
             coord nuKnoten = new coord();

@@ -95,9 +95,9 @@ public class visgraph : MonoBehaviour {
 		AstarNode();
 		Node curNode = zielKnoten;
 		int j = 0;
-		// Follows parent links from goal back to start; the 10000 cap stops an endless loop if the
-		// links form a cycle.
-		while ((curNode.x != startKnoten.x || curNode.y != startKnoten.y) && j < 10000) {
+		// Follows parent links from goal back to start, if the goal was reached; the 10000 cap stops
+		// an endless loop if the links form a cycle.
+		while (curNode.parent != null && (curNode.x != startKnoten.x || curNode.y != startKnoten.y) && j < 10000) {
 			drawLine(new Line(curNode,curNode.parent),110);
 			curNode = curNode.parent;
 			j++;
@@ -313,6 +313,12 @@ public class visgraph : MonoBehaviour {
 				}
 			}
 		}
+		// Start and goal in plain sight of each other are joined directly.
+		if(NoIntersectionWithObstacles(new Line(startKnoten,zielKnoten), -1)) {
+			intlines.Add(new Line(startKnoten,zielKnoten));
+			startKnoten.neighbor.Add(zielKnoten);
+			zielKnoten.neighbor.Add(startKnoten);
+		}
 		// Graph edges are drawn with value 150, then obstacle outlines with 0 over them.
 		foreach (RecPoints rp in obstpoints) {
 			foreach (Node k in rp.node) {
@@ -369,7 +375,7 @@ public class visgraph : MonoBehaviour {
 	}
 	/// <summary>
 	/// Draws a rasterised line into pixmap; the 0.01 offset pushes halves upward before rounding. A
-	/// zero-length line divides by zero in the step sign.
+	/// zero-length line draws its one point.
 	/// </summary>
 	void drawLine(Line curline) {
 		int xdif = curline.end.x - curline.begin.x;
@@ -381,8 +387,8 @@ public class visgraph : MonoBehaviour {
 		}
 		if (Mathf.Abs(xdif) >= Mathf.Abs(ydif)) { //flacher
 			for (int i = 0; i <= Mathf.Abs(xdif); i++) {
-				lineX = curline.begin.x + i*(xdif/Mathf.Abs(xdif));
-				lineY = curline.begin.y + (int)(Mathf.Round(0.01f+(ydif*i)/((float)Mathf.Abs(xdif))));
+				lineX = curline.begin.x + i*(xdif/Mathf.Max(Mathf.Abs(xdif),1));
+				lineY = curline.begin.y + (int)(Mathf.Round(0.01f+(ydif*i)/((float)Mathf.Max(Mathf.Abs(xdif),1))));
 				pixmap[lineX+lineY*256] = 0;
 			}
 		} else {
@@ -403,8 +409,8 @@ public class visgraph : MonoBehaviour {
 		}
 		if (Mathf.Abs(xdif) >= Mathf.Abs(ydif)) { //flacher
 			for (int i = 0; i <= Mathf.Abs(xdif); i++) {
-				lineX = curline.begin.x + i*(xdif/Mathf.Abs(xdif));
-				lineY = curline.begin.y + (int)(Mathf.Round(0.01f+(ydif*i)/((float)Mathf.Abs(xdif))));
+				lineX = curline.begin.x + i*(xdif/Mathf.Max(Mathf.Abs(xdif),1));
+				lineY = curline.begin.y + (int)(Mathf.Round(0.01f+(ydif*i)/((float)Mathf.Max(Mathf.Abs(xdif),1))));
 				pixmap[lineX+lineY*256] = color;
 			}
 		} else {

@@ -21,11 +21,16 @@ static class Run
 	/// <summary>A white 256x256 map with a dark border and dark blocks (x, y, width, height), the same turned by 180° when the blocks are.</summary>
 	public static Texture2D Map(params int[][] blocks)
 	{
+		return Map(true, blocks);
+	}
+
+	public static Texture2D Map(bool border, params int[][] blocks)
+	{
 		Texture2D map = new Texture2D(256, 256);
 		for (int x = 0; x < 256; x++)
 			for (int y = 0; y < 256; y++)
 			{
-				bool dark = x == 0 || y == 0 || x == 255 || y == 255;
+				bool dark = border && (x == 0 || y == 0 || x == 255 || y == 255);
 				foreach (int[] b in blocks)
 					dark |= x >= b[0] && x < b[0] + b[2] && y >= b[1] && y < b[1] + b[3];
 				map.SetPixel(x, y, dark ? new Color(0, 0, 0) : new Color(1, 1, 1));

@@ -43,6 +43,49 @@ public class TexturePathTests
 		Assert.All(crossing, y => Assert.True(y < 20 || y > 235));
 	}
 
+	[Theory]
+	[InlineData("firstscript", "rCounter 350")]
+	[InlineData("dijkstra", "rCounter 350")]
+	[InlineData("DijkstraDistance", "WayCosts 409")]
+	[InlineData("DijkstraOct", "WayCosts 321.718")]
+	[InlineData("DijkstraOctLink", "WayCosts 321.718")]
+	[InlineData("DijkstraQuadLink", "WayCosts 409")]
+	[InlineData("Astar", "WayCosts 409")]
+	[InlineData("AstarNode", "WayCosts 409")]
+	[InlineData("AstOct", "WayCosts 338.12003")]
+	public void BrightBorderIsSearchedWithoutLeavingTheMap(string script, string logged)
+	{
+		// No dark border, and a wall at x 120..135 open only at y 95 and in the border row y 255.
+		// Turned by 180°, the way along the border row is the shorter one; the flips read it unturned.
+		string printed = Run.Printed(() => Host.RunTextureScript(script, Run.Map(false, new[] { 120, 0, 16, 95 }, new[] { 120, 96, 16, 159 })));
+		Assert.Contains(logged, printed);
+	}
+
+	[Theory]
+	[InlineData("DijkstraDistance")]
+	[InlineData("DijkstraOct")]
+	[InlineData("DijkstraQuadLink")]
+	[InlineData("DijkstraOctLink")]
+	public void DrawnCostGrowsOneStepPerCell(string script)
+	{
+		Texture2D painted = null;
+		Run.Printed(() => painted = Host.RunTextureScript(script, Run.Map(Wall)));
+		// One and two straight steps from the start (254,128), off the route: red is the cost past the start's.
+		Assert.Equal(2 * painted.GetPixel(254, 129).r, painted.GetPixel(254, 130).r, 5);
+	}
+
+	[Theory]
+	[InlineData(0)]
+	[InlineData(1)]
+	public void VisgraphRouteReachesTheStart(int wallWidth)
+	{
+		// With no wall start and goal see each other; a wall one pixel wide has corners of no length.
+		int[][] blocks = wallWidth == 0 ? new int[0][] : new[] { new[] { 120, 20, wallWidth, 216 } };
+		Texture2D painted = null;
+		Run.Printed(() => painted = Host.RunTextureScript("visgraph", Run.Map(blocks)));
+		Assert.Equal(110 / 256f, painted.GetPixel(254, 128).r);
+	}
+
 	[Fact]
 	public void VisgraphRouteRunsFromCornerToCorner()
 	{
