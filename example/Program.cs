@@ -41,6 +41,11 @@ static class Program
 				return 0;
 			case "LogPlateResetCS":
 				LogPlateResetCS plate = Host.BuildLogPlate(inputs.Length < 3 ? new Vector3(2, 0.5f, 4) : Vector(inputs, 0));
+				if (inputs.Length >= 6)
+				{
+					plate.transform.position = Vector(inputs, 3);
+					Console.WriteLine("moved to " + plate.transform.position);
+				}
 				Console.WriteLine("prefab " + plate.GetPrefab().name + " position " + plate.GetStartPos() + " rotation " + plate.GetStartRot());
 				return 0;
 			case "BridgeSkriptCS":

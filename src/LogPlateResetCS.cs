@@ -5,13 +5,14 @@ using UnityEngine;
 /// </summary>
 public class LogPlateResetCS : MonoBehaviour {
 	public Transform myPrefab;
-	private Transform startTrans;
+	private Vector3 startPos;
+	private Quaternion startRot;
 	
 	// Use this for initialization
 	void Start () {
-		// Keeps the Transform reference, so the getters return the current pose, not the pose at
-		// Start.
-		startTrans = this.gameObject.transform;
+		// Keeps the pose at Start, which the getters return however the plate moves later.
+		startPos = this.gameObject.transform.position;
+		startRot = this.gameObject.transform.rotation;
 	}
 	
 	public Transform GetPrefab () {
@@ -19,11 +20,11 @@ public class LogPlateResetCS : MonoBehaviour {
 	}
 	
 	public Vector3 GetStartPos	() {
-		return startTrans.position;
+		return startPos;
 	}
 	
 	public Quaternion GetStartRot() {
-		return startTrans.rotation;
+		return startRot;
 	}
 	
 	public void EnterArea() {

@@ -73,6 +73,8 @@ public class VehicleTests
 	public void LogPlateGivesPrefabAndPose()
 	{
 		LogPlateResetCS plate = Host.BuildLogPlate(new Vector3(2, 0.5f, 4));
+		plate.transform.position = new Vector3(7, 0, 1);
+		plate.transform.rotation = new Quaternion(0, 0.7071f, 0, 0.7071f);
 		Assert.Equal("LogPlatePrefab", plate.GetPrefab().name);
 		Assert.Equal(new Vector3(2, 0.5f, 4), plate.GetStartPos());
 		Assert.Equal(Quaternion.identity, plate.GetStartRot());
