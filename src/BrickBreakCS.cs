@@ -12,7 +12,7 @@ public class BrickBreakCS : MonoBehaviour {
 	void OnCollisionEnter(Collision curColl) {
 		if(curColl.relativeVelocity.magnitude>1){
 			// Picks a random clip; volume is 0.3 per unit of impact speed, so 5 gives 1.5.
-			int soundN=(int)Mathf.Floor(Random.value*myBrickBreak.Length);
+			int soundN=Random.Range(0,myBrickBreak.Length);
 			audio.PlayOneShot(myBrickBreak[soundN], curColl.relativeVelocity.magnitude*0.3f);
 		}
 	}
