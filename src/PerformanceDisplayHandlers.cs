@@ -30,14 +30,14 @@ public class PerformanceDisplayHandlers : MonoBehaviour {
 		OVRManager.capiHmd.SetEnabledCaps(caps);
 	}
 	/// <summary>
-	/// A "+Mult" argument's last two characters set the texture scale in tenths, e.g. "+Mult12"
+	/// The number after "+Mult" in an argument sets the texture scale in tenths, e.g. "+Mult12"
 	/// gives 1.2.
 	/// </summary>
 	void Awake () {
 		string[] args = System.Environment.GetCommandLineArgs ();
 		foreach (string s in args) {
 			if (s.Contains("+Mult")) {
-				int Mult = System.Convert.ToInt32(s.Substring(s.Length-2));
+				int Mult = System.Convert.ToInt32(s.Substring(s.IndexOf("+Mult")+5));
 				myManager.nativeTextureScale = Mult*0.1f;
 			}
 		}
