@@ -24,6 +24,7 @@ static class Run
 		return Map(true, blocks);
 	}
 
+	/// <summary>The same, with the dark border only if border is true.</summary>
 	public static Texture2D Map(bool border, params int[][] blocks)
 	{
 		Texture2D map = new Texture2D(256, 256);

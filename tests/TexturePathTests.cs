@@ -56,7 +56,7 @@ public class TexturePathTests
 	public void BrightBorderIsSearchedWithoutLeavingTheMap(string script, string logged)
 	{
 		// No dark border, and a wall at x 120..135 open only at y 95 and in the border row y 255.
-		// Turned by 180°, the way along the border row is the shorter one; the flips read it unturned.
+		// Turned by 180°, the way along the border row is the shorter one; firstscript and dijkstra read it unturned and go through y 95.
 		string printed = Run.Printed(() => Host.RunTextureScript(script, Run.Map(false, new[] { 120, 0, 16, 95 }, new[] { 120, 96, 16, 159 })));
 		Assert.Contains(logged, printed);
 	}
