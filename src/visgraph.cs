@@ -314,8 +314,9 @@ public class visgraph : MonoBehaviour {
 			}
 		}
 		// Start and goal in plain sight of each other are joined directly.
-		if(NoIntersectionWithObstacles(new Line(startKnoten,zielKnoten), -1)) {
-			intlines.Add(new Line(startKnoten,zielKnoten));
+		Line directLine = new Line(startKnoten,zielKnoten);
+		if(NoIntersectionWithObstacles(directLine, -1)) {
+			intlines.Add(directLine);
 			startKnoten.neighbor.Add(zielKnoten);
 			zielKnoten.neighbor.Add(startKnoten);
 		}
