@@ -141,9 +141,9 @@ public class AstOct : MonoBehaviour {
 		}
 		
 		endTime = Time.realtimeSinceStartup;
-		Debug.Log ("startZeit " + startTime + "");
-		Debug.Log ("endZeit " + endTime + "");
-		Debug.Log ("Rechenzeit " + (endTime - startTime) + "");
+		Debug.Log ("startZeit " + startTime);
+		Debug.Log ("endZeit " + endTime);
+		Debug.Log ("Rechenzeit " + (endTime - startTime));
 		Debug.Log (stillSearching.ToString());
 		
 		Debug.Log ("rCounter "+rCounter);

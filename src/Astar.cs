@@ -97,7 +97,7 @@ public class Astar : MonoBehaviour {
 
 		// A start value of 0 or 1 leaves stillSearching false, so no search runs and no path is
 		// painted.
-		if (pix2d[startKnoten.x][startKnoten.y].cost > 1) {;
+		if (pix2d[startKnoten.x][startKnoten.y].cost > 1) {
 			
 			pix2d[startKnoten.x][startKnoten.y].cost = 1000000;
 
@@ -192,8 +192,7 @@ public class Astar : MonoBehaviour {
 				} else if(i == zielKnoten.x && j == zielKnoten.y) { 
 					anyCol = new Color(1, 1, 1, 1);
 				} else if (tmpcolor >= 1000000000) { //opened but not closed
-					var tx = 0.5f;
-					anyCol = new Color(tx, tx, tx, 1);
+					anyCol = new Color(0.5f, 0.5f, 0.5f, 1);
 				} else if(tmpcolor > 256) { //closed and minimal cost is set
 					// Cost is scaled 0..1 against the highest expanded cost. For example 51000000
 					// against a colHighest of 101000000 gives 0.5.
@@ -260,8 +259,8 @@ public class Astar : MonoBehaviour {
 			
 			
 			var distanceTarget = Mathf.Sqrt(
-				Mathf.Pow((float)(zielKnoten.x - tmp.x), 2) +
-				Mathf.Pow((float)(zielKnoten.y - tmp.y), 2)
+				Mathf.Pow(zielKnoten.x - tmp.x, 2) +
+				Mathf.Pow(zielKnoten.y - tmp.y, 2)
 			);
 									
 			

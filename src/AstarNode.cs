@@ -94,7 +94,7 @@ public class AstarNode : MonoBehaviour {
 		
 
 		// A start value of 0 or 1 leaves stillSearching false, so the loop never runs.
-		if (pix2d[startKnoten.x][startKnoten.y].cost > 1) {;
+		if (pix2d[startKnoten.x][startKnoten.y].cost > 1) {
 			
 			pix2d[startKnoten.x][startKnoten.y].cost = 1000000;
 
@@ -186,8 +186,7 @@ public class AstarNode : MonoBehaviour {
 				} else if(i == zielKnoten.x && j == zielKnoten.y) { 
 					anyCol = new Color(1, 1, 1, 1);
 				} else if (tmpcolor >= 1000000000) { //opened but not closed
-					var tx = 0.5f;
-					anyCol = new Color(tx, tx, tx, 1);
+					anyCol = new Color(0.5f, 0.5f, 0.5f, 1);
 				} else if(tmpcolor > 256) { //closed and minimal cost is set
 					var tx1 = ((float)(pix2d[i][j].cost - 1000000) / (float)(colHighest - 1000000)) ;
 					anyCol = new Color(tx1, 0.3f * (tmpcolor % 500000 == 0 ? 1 : 0), 1 - tx1, 1);
@@ -254,8 +253,8 @@ public class AstarNode : MonoBehaviour {
 			
 			
 			var distanceTarget = Mathf.Sqrt(
-				Mathf.Pow((float)(zielKnoten.x - tmp.x), 2) +
-				Mathf.Pow((float)(zielKnoten.y - tmp.y), 2)
+				Mathf.Pow(zielKnoten.x - tmp.x, 2) +
+				Mathf.Pow(zielKnoten.y - tmp.y, 2)
 			);
 									
 			

@@ -14,7 +14,7 @@ public class CaptureScreensCS : MonoBehaviour {
 		while(numStr.Length<7){
 			numStr=" "+numStr;
 		}
-		numStr=Application.loadedLevelName.ToString()+numStr;
+		numStr=Application.loadedLevelName+numStr;
 		Application.CaptureScreenshot(numStr+".png", 2);
         screenNo++;
 	}

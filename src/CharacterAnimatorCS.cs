@@ -31,9 +31,7 @@ public class CharacterAnimatorCS : MonoBehaviour {
 	}
 	
 	public void SetLean(float nuLean){
-		float myVal = myAnim.GetFloat("Lean");
-		myVal = nuLean;
-		myAnim.SetFloat("Lean", myVal);
+		myAnim.SetFloat("Lean", nuLean);
 		
 	}
 	public float GetLean(){

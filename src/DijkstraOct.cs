@@ -113,7 +113,7 @@ public class DijkstraOct : MonoBehaviour
 
                     if (curCol > 255)
                     {
-                        nuCol = (Int32)(curCol + 1400000); // nuCol ist die Farbzahl des nachfolgenden Knoten
+                        nuCol = curCol + 1400000; // nuCol ist die Farbzahl des nachfolgenden Knoten
 
                         submitNode(curNode, nuCol, 1, -1);
                         submitNode(curNode, nuCol, -1, -1);
@@ -121,7 +121,7 @@ public class DijkstraOct : MonoBehaviour
                         submitNode(curNode, nuCol, 1, 1);
 
 
-                        nuCol = (Int32)(curCol + 1000000);
+                        nuCol = curCol + 1000000;
                         submitNode(curNode, nuCol, 1, 0);
                         submitNode(curNode, nuCol, -1, 0);
                         submitNode(curNode, nuCol, 0, 1);

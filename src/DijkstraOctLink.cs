@@ -171,7 +171,7 @@ public class DijkstraOctLink : MonoBehaviour
 
                     if (curCol > 255)
                     {
-                        nuCol = (Int32)(curCol + 1400000); // nuCol ist die Farbzahl des nachfolgenden Knoten
+                        nuCol = curCol + 1400000; // nuCol ist die Farbzahl des nachfolgenden Knoten
 
                         // The first dCount slots, the diagonals, get the diagonal cost, and the loop
                         // below gives the straight slots after them the straight cost.
@@ -180,7 +180,7 @@ public class DijkstraOctLink : MonoBehaviour
                             processNode(curNode, i, nuCol);
                         }
 
-                        nuCol = (Int32)(curCol +1000000);
+                        nuCol = curCol + 1000000;
                         for (i = curNode.dCount; i < curNode.nCount; i++)
                         {
                             processNode(curNode, i, nuCol);

@@ -107,11 +107,11 @@ public class ForkBothControllerCS : MonoBehaviour {
 		// oldDist starts at 0, so the first step always places the colliders.
 		if(oldDist!=forkDist){	
 			Vector3 nuPos = leftWallCollider.transform.localPosition;
-			nuPos.x = -forkDist/1f;
+			nuPos.x = -forkDist;
 			leftWallCollider.transform.localPosition=nuPos;
 
 			nuPos = rightWallCollider.transform.localPosition;
-			nuPos.x = forkDist/1f;
+			nuPos.x = forkDist;
 			rightWallCollider.transform.localPosition=nuPos;
 
 			nuPos = leftCollider.transform.localPosition;

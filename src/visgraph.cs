@@ -128,12 +128,12 @@ public class visgraph : MonoBehaviour {
 		this.openlist.Add(0,startKnoten);
 		// The search runs until the best open key's cost reaches the goal's found cost, or 200000
 		// node updates; initSearching keeps it going before any goal is reached.
-		while((initSearching || (this.openlist.Count > 0 && ((Node)this.openlist.GetByIndex((0))).cost < max)) && this.rCounter < 200000) {
+		while((initSearching || (this.openlist.Count > 0 && ((Node)this.openlist.GetByIndex(0)).cost < max)) && this.rCounter < 200000) {
 			if (openlist.Count < 1) {
 				initSearching = false;
 				continue;
 			} else {
-				Node curPos = (Node)openlist.GetByIndex((0));
+				Node curPos = (Node)openlist.GetByIndex(0);
 				openlist.RemoveAt(0);
 
 				if(curPos.x == zielKnoten.x && curPos.y == zielKnoten.y ) {
