@@ -150,9 +150,9 @@ public class AstOct : MonoBehaviour {
 		
 		for (i=0;i<256;i++) {
 			for (j=0;j<256;j++) {
-				int msc = pix2d[i][j].cost;
+				int cellCost = pix2d[i][j].cost;
 				
-				if (msc==100000){ // 32Bit-Int
+				if (cellCost==100000){ // 32Bit-Int
 					anyCol = new Color(1,1,1,1);
 				}
 				else {
@@ -161,19 +161,19 @@ public class AstOct : MonoBehaviour {
 					}
 					else {
 						// Cells still at 1,000,000,000 or more are painted grey.
-						if (msc>=1000000000) { // 32Bit-Int
+						if (cellCost>=1000000000) { // 32Bit-Int
 							anyCol = new Color(0.5f,0.5f,0.5f,1);
 						}
 						else {
-							if (msc>256) { // 32Bit-Int
+							if (cellCost>256) { // 32Bit-Int
 								// Reached cells are shaded from blue at the start cost to red at
 								// colHighest.
 								float colQot = (float)(pix2d[i][j].cost-100000)/(float)(colHighest-100000); // 32Bit-Int
-								anyCol = new Color(colQot,0.3f*(((msc%500000==0)?1:0)),1-colQot,1);
+								anyCol = new Color(colQot,0.3f*(((cellCost%500000==0)?1:0)),1-colQot,1);
 							}
 							else {
-								float cp = Mathf.Min (pix2d[i][j].cost,256)/256.0f;
-								anyCol = new Color(cp,cp,cp,1);
+								float anyGrey = Mathf.Min (pix2d[i][j].cost,256)/256.0f;
+								anyCol = new Color(anyGrey,anyGrey,anyGrey,1);
 							}
 						}
 					}

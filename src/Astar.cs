@@ -196,13 +196,13 @@ public class Astar : MonoBehaviour {
 				} else if(tmpcolor > 256) { //closed and minimal cost is set
 					// Cost is scaled 0..1 against the highest expanded cost. For example 51000000
 					// against a colHighest of 101000000 gives 0.5.
-					var tx1 = ((float)(pix2d[i][j].cost - 1000000) / (float)(colHighest - 1000000)) ;
-					anyCol = new Color(tx1, 0.3f * (tmpcolor % 500000 == 0 ? 1 : 0), 1 - tx1, 1);
+					var colQot = ((float)(pix2d[i][j].cost - 1000000) / (float)(colHighest - 1000000)) ;
+					anyCol = new Color(colQot, 0.3f * (tmpcolor % 500000 == 0 ? 1 : 0), 1 - colQot, 1);
 					
 				} else { // unused areas - reading the file
-					var tx2 = Mathf.Min((float)pix2d[i][j].cost, 256) / 256 ;//limiting brightness because of "small" number
+					var anyGrey = Mathf.Min((float)pix2d[i][j].cost, 256) / 256 ;//limiting brightness because of "small" number
 					
-					anyCol = new Color(tx2, tx2, tx2, 1);
+					anyCol = new Color(anyGrey, anyGrey, anyGrey, 1);
 				}
 				
 				

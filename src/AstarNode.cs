@@ -188,14 +188,14 @@ public class AstarNode : MonoBehaviour {
 				} else if (tmpcolor >= 1000000000) { //opened but not closed
 					anyCol = new Color(0.5f, 0.5f, 0.5f, 1);
 				} else if(tmpcolor > 256) { //closed and minimal cost is set
-					var tx1 = ((float)(pix2d[i][j].cost - 1000000) / (float)(colHighest - 1000000)) ;
-					anyCol = new Color(tx1, 0.3f * (tmpcolor % 500000 == 0 ? 1 : 0), 1 - tx1, 1);
+					var colQot = ((float)(pix2d[i][j].cost - 1000000) / (float)(colHighest - 1000000)) ;
+					anyCol = new Color(colQot, 0.3f * (tmpcolor % 500000 == 0 ? 1 : 0), 1 - colQot, 1);
 					
 				} else { // unused areas - reading the file
 					// Raw values of 256 or more paint white.
-					var tx2 = Mathf.Min((float)pix2d[i][j].cost, 256) / 256 ;//limiting brightness because of "small" number
+					var anyGrey = Mathf.Min((float)pix2d[i][j].cost, 256) / 256 ;//limiting brightness because of "small" number
 					
-					anyCol = new Color(tx2, tx2, tx2, 1);
+					anyCol = new Color(anyGrey, anyGrey, anyGrey, 1);
 				}
 				
 				

@@ -141,8 +141,8 @@ public class DijkstraOct : MonoBehaviour
         for (i = 0; i < 256; i++) //zeichnen
             for (j = 0; j < 256; j++)
             {
-                Int32 ttt = pix2d[i][j].cost;
-                if (ttt == 100000)
+                Int32 cellCost = pix2d[i][j].cost;
+                if (cellCost == 100000)
                 {
                     anyCol = new Color(1, 1, 1, 1f);
                 }
@@ -152,13 +152,13 @@ public class DijkstraOct : MonoBehaviour
                     anyCol = new Color(1, 1, 1, 1f);
                 }
                 else
-                if (ttt >= Math.Pow(10, 9))
+                if (cellCost >= Math.Pow(10, 9))
                 {
                     Single anyGrey = 0.5f;
                     anyCol = new Color(anyGrey, anyGrey, anyGrey, 1);
                 }
                 else
-                if (ttt > 256)
+                if (cellCost > 256)
                 {
                     Single anyRot;
                     Single anyGruen;
@@ -168,7 +168,7 @@ public class DijkstraOct : MonoBehaviour
                     anyRot = (Single)(pix2d[i][j].cost - 100000) / (Single)(colHighest - 100000);
                     // Reached costs are 1e5 + a·1.4e6 + b·1e6. These are multiples of 5e5 only
                     // when a leaves remainder 1 mod 5, which gives green bands.
-                    anyGruen = 0.3f * ((ttt % 500000) == 0 ? 1 : 0);
+                    anyGruen = 0.3f * ((cellCost % 500000) == 0 ? 1 : 0);
                     anyBlau = 1f - anyRot;
                     anyCol = new Color(anyRot, anyGruen, anyBlau, 1);
                 }

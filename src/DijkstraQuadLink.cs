@@ -164,8 +164,8 @@ public class DijkstraQuadLink : MonoBehaviour
         for (i = 0; i < 256; i++) //zeichnen
             for (j = 0; j < 256; j++)
             {
-                Int32 ttt = pix2d[i][j].cost;
-                if (ttt == 1000000)
+                Int32 cellCost = pix2d[i][j].cost;
+                if (cellCost == 1000000)
                 {
                     anyCol = new Color(1, 1, 1, 1f);
                 }
@@ -175,14 +175,14 @@ public class DijkstraQuadLink : MonoBehaviour
                     anyCol = new Color(1, 1, 1, 1f);
                 }
                 else
-                if (ttt >= Math.Pow(10, 9))
+                if (cellCost >= Math.Pow(10, 9))
                 {
                     // Only never-reached pixels of red 1.0 still hold 1e9.
                     Single anyGrey = 0.5f;
                     anyCol = new Color(anyGrey, anyGrey, anyGrey, 1);
                 }
                 else
-                if (ttt > 256)
+                if (cellCost > 256)
                 {
                     Single anyRot;
                     Single anyGruen;
@@ -192,7 +192,7 @@ public class DijkstraQuadLink : MonoBehaviour
                     anyRot = (Single)(pix2d[i][j].cost - (int)Math.Pow(10, 6)) / (Single)(colHighest - (int)Math.Pow(10, 6));
                     // Reached costs are all multiples of 1e6, so every reached cell gets green
                     // 0.3.
-                    anyGruen = 0.3f * ((ttt % 500000) == 0 ? 1 : 0);
+                    anyGruen = 0.3f * ((cellCost % 500000) == 0 ? 1 : 0);
                     anyBlau = 1f - anyRot;
                     anyCol = new Color(anyRot, anyGruen, anyBlau, 1);
                 }

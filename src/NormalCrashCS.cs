@@ -19,9 +19,9 @@ public class NormalCrashCS : MonoBehaviour {
 		if (curColl.relativeVelocity.magnitude > crashMag) {
 			// Index runs from 0 to Length*randMult, so with randMult 2 about half of hard hits
 			// play a clip; an empty array never plays.
-			var localRand = (int)Mathf.Floor(Random.value * myCrash.Length * randMult);
-			if (localRand < myCrash.Length) {
-				audio.PlayOneShot (myCrash[localRand],curColl.relativeVelocity.magnitude*volumeMult);
+			var soundN = (int)Mathf.Floor(Random.value * myCrash.Length * randMult);
+			if (soundN < myCrash.Length) {
+				audio.PlayOneShot (myCrash[soundN],curColl.relativeVelocity.magnitude*volumeMult);
 			}
 		}
 	}

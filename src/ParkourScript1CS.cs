@@ -20,11 +20,11 @@ public class ParkourScript1CS : MonoBehaviour {
 		// area. The toggle results are discarded, so the markers only display state.
 		if (inMyArea) {
 			GUI.skin = mySkin;
-			float lwScreen = Screen.width;
-			float lhScreen = Screen.height;
-			GUI.Toggle(new Rect(lwScreen*0.5f-60,lhScreen*0.02f,lwScreen*0.02f,lwScreen*0.02f),toggleVal[0],string.Empty);
-			GUI.Toggle(new Rect(lwScreen*0.5f,lhScreen*0.02f,lwScreen*0.02f,lwScreen*0.02f),toggleVal[1],string.Empty);
-			GUI.Toggle(new Rect(lwScreen*0.5f+60,lhScreen*0.02f,lwScreen*0.02f,lwScreen*0.02f),toggleVal[2],string.Empty);
+			float screenWidth = Screen.width;
+			float screenHeight = Screen.height;
+			GUI.Toggle(new Rect(screenWidth*0.5f-60,screenHeight*0.02f,screenWidth*0.02f,screenWidth*0.02f),toggleVal[0],string.Empty);
+			GUI.Toggle(new Rect(screenWidth*0.5f,screenHeight*0.02f,screenWidth*0.02f,screenWidth*0.02f),toggleVal[1],string.Empty);
+			GUI.Toggle(new Rect(screenWidth*0.5f+60,screenHeight*0.02f,screenWidth*0.02f,screenWidth*0.02f),toggleVal[2],string.Empty);
 		}
 	}
 	

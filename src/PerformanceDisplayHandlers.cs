@@ -52,9 +52,9 @@ public class PerformanceDisplayHandlers : MonoBehaviour {
 	}
 	void SetBloom(bool newBloom)  {
 		foreach (Camera cam in myCam) {
-			FastBloom[] b = cam.GetComponents<FastBloom>();
-			foreach(FastBloom fv in b) {
-				fv.enabled=newBloom;
+			FastBloom[] blooms = cam.GetComponents<FastBloom>();
+			foreach(FastBloom bloom in blooms) {
+				bloom.enabled=newBloom;
 			}
 		}
 		curBloom = newBloom;

@@ -272,8 +272,8 @@ public class visgraph : MonoBehaviour {
 								Line curline = new Line(obstpoints[i].node[k],obstpoints[j].node[l]);
 								// Rectangles i and j are skipped, since the line touches their
 								// corners and would always count as crossing them.
-								bool LOP = NoIntersectionWithObstacles(curline, i, j);
-								if(LOP) {
+								bool curlineOK = NoIntersectionWithObstacles(curline, i, j);
+								if(curlineOK) {
 									intlines.Add(curline);
 									obstpoints[i].node[k].neighbor.Add(obstpoints[j].node[l]);
 									obstpoints[j].node[l].neighbor.Add(obstpoints[i].node[k]);
