@@ -10,13 +10,13 @@ public class CharacterAnimato : MonoBehaviour {
 	}
 
 	public void DoHeadGrab(){
-		StartCoroutine(MyMethod());		
+		StartCoroutine(PulseHeadGrab());		
 	}
 	
 	/// <summary>
 	/// Pulses HeadGrab true for 0.1 s, then clears it.
 	/// </summary>
-	IEnumerator MyMethod() {
+	IEnumerator PulseHeadGrab() {
 		anim.SetBool("HeadGrab", true);
 		yield return new WaitForSeconds(0.1f);
 		anim.SetBool("HeadGrab", false);

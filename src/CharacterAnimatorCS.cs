@@ -17,14 +17,14 @@ public class CharacterAnimatorCS : MonoBehaviour {
 
 	}
 	public void DoHeadGrab(){
-		StartCoroutine (MyMethod ());
+		StartCoroutine (PulseHeadGrab ());
 	}
 	
 	/// <summary>
 	/// Holds HeadGrab true for 0.1 seconds, then clears it. A second call within that window starts
 	/// another coroutine, and the earlier one's reset clears the flag early.
 	/// </summary>
-	IEnumerator MyMethod() {
+	IEnumerator PulseHeadGrab() {
 		myAnim.SetBool("HeadGrab", true);
 		yield return new WaitForSeconds(0.1f);
 		myAnim.SetBool("HeadGrab", false);

@@ -44,16 +44,16 @@ public class HUDFPS : MonoBehaviour
         {
 			maxFrameTime = 0f;
             // display two fractional digits (f2 format)
-			float lFPS = accum/frames;
-			lastFrames = lFPS;
-            string format = System.String.Format("{0:F2} FPS",lFPS);
+			float fps = accum/frames;
+			lastFrames = fps;
+            string format = System.String.Format("{0:F2} FPS",fps);
             GetComponent<GUIText>().text = format;
  
             // Below 10 FPS is red, 10 up to 30 is yellow, 30 and above is green.
-            if (lFPS < 10){
+            if (fps < 10){
                 GetComponent<GUIText>().material.color = Color.red;
 			}else {
-				if (lFPS < 30){
+				if (fps < 30){
 	                GetComponent<GUIText>().material.color = Color.yellow;
 				}else {
 					GetComponent<GUIText>().material.color = Color.green;
